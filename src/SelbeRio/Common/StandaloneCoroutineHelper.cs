@@ -1,0 +1,81 @@
+using System.Collections;
+
+using UnityEngine;
+
+namespace SelbeRio.Common
+{
+/// <summary>
+/// Runs a coroutine on its own new GameObject, so it does not stop when the caller is disabled or
+/// destroyed.
+/// </summary>
+public class StandaloneCoroutineHelper : MonoBehaviour
+{
+	public enum DestroyMode
+	{
+		NONE,
+		DELAYED,
+		IMMIDIATE		
+	}
+
+	/// <summary>
+	/// DELAYED destroys the helper object after the routine ends, and NONE leaves it in the scene.
+	/// </summary>
+	public static Coroutine StartCoroutine (IEnumerator coroutine, string name, DestroyMode destroyMode = DestroyMode.DELAYED, bool persistTroughSceneLoad = false)
+	{
+		var helperGameObject = new GameObject (name);
+
+		if (persistTroughSceneLoad)
+		{
+			DontDestroyOnLoad (helperGameObject);
+		}	
+
+		return helperGameObject.AddComponent <StandaloneCoroutineHelper> ().InternalStart (coroutine, destroyMode);		
+	}
+
+	private Coroutine InternalStart (IEnumerator coroutine, DestroyMode destroyMode)
+	{
+		return base.StartCoroutine (HelperRoutine (coroutine, destroyMode));
+	}
+
+	/// <summary>
+	/// Steps the wrapped enumerator once per frame and ignores what it yields, so waits such as
+	/// WaitForSeconds do not delay it. On an exception the helper is destroyed before rethrowing.
+	/// </summary>
+	private IEnumerator HelperRoutine (IEnumerator coroutine, DestroyMode destroyMode)
+	{
+		bool canMoveNext;
+
+		do
+		{	
+			try
+			{
+				canMoveNext = coroutine.MoveNext ();
+			}
+			catch
+			{
+				DoDestroy (destroyMode);				
+				throw;
+			}
+
+			yield return null;
+		}
+		while (canMoveNext);
+
+		DoDestroy (destroyMode);
+	}
+
+	private void DoDestroy (DestroyMode destroyMode)
+	{
+		switch (destroyMode)
+		{
+			case DestroyMode.DELAYED:
+				Destroy (gameObject);
+				break;
+
+			case DestroyMode.IMMIDIATE:
+				DestroyImmediate (gameObject);
+				break;
+		}
+	}		
+}
+}
