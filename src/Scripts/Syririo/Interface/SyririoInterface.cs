@@ -28,6 +28,11 @@ namespace Scripts.Syririo.Interface
 			base.Start();
 			this.resultsButton.AddComponent<MouseEventSystem>().MouseEvent += this.ShowResultsScreen;
 			this.testGenerateButton.GetOrAddComponent<MouseEventSystem>().MouseEvent += this.GenerateTest;
+			// A demo user's click on a locked category opens the purchase box, as GenerateTest does.
+			foreach (ClickableCategory category in FindObjectsOfType<ClickableCategory>())
+			{
+				category.OnCategoryClick += (categoryName) => { this.buyBox.gameObject.SetActive(true); this.buyBox.Activate(); };
+			}
 			// Owners have the demo flag removed before it is read.
 			if (ownsGame)
 			{

@@ -1,0 +1,9 @@
+namespace SelbeRio.Events
+{
+    public enum MouseEventType
+    {
+        CLICK,
+        OVER,
+        EXIT
+    }
+}
