@@ -62,7 +62,7 @@ namespace Scripts.Syririo.UI
 				select x).Count<TestsItem>();
 			float num3 = (float)num2 / (float)num * 100f;
 			this.TweenScalingBar(this.progressBar, num3);
-			base.StartCoroutine(this.SetPercentageNumber((float)num2));
+			base.StartCoroutine(this.SetPercentageNumber(num3));
 		}
 		/// <summary>
 		/// Counts up one step per wait so the whole count takes about two seconds, e.g. 40 gives
