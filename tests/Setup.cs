@@ -15,7 +15,9 @@ namespace Tests
         [ModuleInitializer]
         internal static void UseTemporaryFolder()
         {
-            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "quiz-tests-" + Guid.NewGuid());
+            string folder = Path.Combine(Path.GetTempPath(), "quiz-tests-" + Guid.NewGuid());
+            Application.persistentDataPath = folder;
+            AppDomain.CurrentDomain.ProcessExit += (sender, e) => Directory.Delete(folder, true);
         }
 
         protected EngineTest()
