@@ -219,7 +219,7 @@ namespace UnityEngine
 
         public void Stop(bool withChildren = true)
         {
-            foreach (ParticleSystem system in withChildren ? gameObject.GetComponentsInChildren<ParticleSystem>(true) : new[] { this })
+            foreach (ParticleSystem system in Systems(withChildren))
             {
                 system._stopped = Math.Min(system._stopped, Engine.now);
             }
@@ -227,8 +227,12 @@ namespace UnityEngine
 
         public bool IsAlive(bool withChildren = true)
         {
-            return (withChildren ? gameObject.GetComponentsInChildren<ParticleSystem>(true) : new[] { this })
-                .Any(system => Engine.now < system._stopped + system.startLifetime);
+            return Systems(withChildren).Any(system => Engine.now < system._stopped + system.startLifetime);
+        }
+
+        private ParticleSystem[] Systems(bool withChildren)
+        {
+            return withChildren ? gameObject.GetComponentsInChildren<ParticleSystem>(true) : new[] { this };
         }
     }
 

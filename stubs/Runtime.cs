@@ -12,7 +12,6 @@ namespace UnityEngine
     {
         public static float deltaTime { get; internal set; } = 1f / 60f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float time { get { return (float)Engine.now; } }
     }
 
     public static class Mathf

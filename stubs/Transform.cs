@@ -15,7 +15,7 @@ namespace UnityEngine
         public Vector3 localPosition;
         public Vector3 localScale = Vector3.one;
 
-        public Transform parent { get { return _parent; } set { SetParent(value); } }
+        public Transform parent { get { return _parent; } }
 
         public void SetParent(Transform newParent, bool worldPositionStays = true)
         {
