@@ -225,7 +225,7 @@ namespace Tests
             for (int i = 0; i < 3; i++)
             {
                 steps++;
-                yield return null;
+                yield return new WaitForSeconds(0.5f);
             }
         }
 
@@ -236,6 +236,8 @@ namespace Tests
             GameObject caller = new GameObject("caller");
             StandaloneCoroutineHelper.StartCoroutine(ThreeSteps(), "delayed");
             Object.DestroyImmediate(caller);
+            Run(0.25f);
+            Assert.Equal(1, steps);
             Engine.RunUntilIdle();
             Assert.Equal(3, steps);
             Assert.Empty(Object.FindObjectsOfType<StandaloneCoroutineHelper>());

@@ -149,6 +149,14 @@ namespace Tests
             Click(second.answers[1], false);
             Assert.Contains("♪ sunet rău", Scenes.OnScreen());
             Assert.Contains("[" + second.answers[0] + "] ✔ corect", Scenes.OnScreen());
+            while (!Scenes.OnScreen().Contains("[Continuă]"))
+            {
+                Engine.Step();
+            }
+            // A click on the lower screen during the scale-in does not continue.
+            Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(0f, -3f, 0f));
+            Input.mouseButtonDown = true;
+            Engine.Step();
             Engine.RunUntilIdle();
             Assert.Contains("Ai finalizat testul. Ai răspuns corect la 1 din 2 de întrebări.", Scenes.OnScreen());
             Assert.True(first.IsUsed);

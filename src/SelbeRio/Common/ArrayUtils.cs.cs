@@ -18,7 +18,7 @@ namespace SelbeRio.Common
         public static int[] lastOrder;
 
         /// <summary>
-        /// Shuffles in place by swapping each position i with a random index in [0, Length). An
+        /// Shuffles in place by swapping each position i with a random index in [i, Length). An
         /// empty array leaves lastOrder empty.
         /// </summary>
         public static void randomize<T>(ref T[] arrToRandomize)
@@ -28,8 +28,8 @@ namespace SelbeRio.Common
             {
                 T value = arrToRandomize[i];
                 // The int overload of Range excludes the max, so the index stays inside the array.
-                // For example, Length 4 gives 0..3.
-                int randomIndex = UnityEngine.Random.Range(0, arrToRandomize.Length);
+                // For example, Length 4 and i 1 give 1..3.
+                int randomIndex = UnityEngine.Random.Range(i, arrToRandomize.Length);
                 lastOrder[i] = randomIndex;
                 arrToRandomize[i] = arrToRandomize[randomIndex];
                 arrToRandomize[randomIndex] = value;
@@ -42,7 +42,7 @@ namespace SelbeRio.Common
             for (int i = 0; i < listToRandomize.Count; i++)
             {
                 T value = listToRandomize[i];
-                int randomIndex = UnityEngine.Random.Range(0, listToRandomize.Count);
+                int randomIndex = UnityEngine.Random.Range(i, listToRandomize.Count);
                 lastOrder[i] = randomIndex;
                 listToRandomize[i] = listToRandomize[randomIndex];
                 listToRandomize[randomIndex] = value;
@@ -51,8 +51,8 @@ namespace SelbeRio.Common
 
         /// <summary>
         /// Replays the recorded swaps so an array paired element by element with the last shuffled
-        /// one stays aligned. For example, lastOrder {2,0,1} swaps 0 with 2, then 1 with 0, then 2
-        /// with 1.
+        /// one stays aligned. For example, lastOrder {2,1,2} swaps 0 with 2, then 1 with 1, then 2
+        /// with 2.
         /// </summary>
         public static void randomizeSameOrder<T>(ref T[] arrToRandomize)
         {

@@ -38,8 +38,8 @@ public class StandaloneCoroutineHelper : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Steps the wrapped enumerator once per frame and ignores what it yields, so waits such as
-	/// WaitForSeconds do not delay it. On an exception the helper is destroyed before rethrowing.
+	/// Steps the wrapped enumerator and yields on what it yields, so waits such as WaitForSeconds
+	/// and nested routines delay it. On an exception the helper is destroyed before rethrowing.
 	/// </summary>
 	private IEnumerator HelperRoutine (IEnumerator coroutine, DestroyMode destroyMode)
 	{
@@ -57,7 +57,7 @@ public class StandaloneCoroutineHelper : MonoBehaviour
 				throw;
 			}
 
-			yield return null;
+			yield return canMoveNext ? coroutine.Current : null;
 		}
 		while (canMoveNext);
 

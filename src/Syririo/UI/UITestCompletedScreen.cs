@@ -79,6 +79,8 @@ namespace Syririo.UI
         /// </summary>
         private IEnumerator ShowCoroutine()
         {
+            // Closes the screen-click path in Update until the scale-in finishes.
+            this._lockEvents = true;
             this.continueButton.interactable = false;
             // Removing first keeps repeated Show calls from adding Continue more than once.
             this.continueButton.onClick.RemoveAllListeners();
