@@ -98,7 +98,7 @@ public static class Scenes
         Sprite normal = Blank("normal");
         GameObject roundFireworks = Make("artificii", root, active: false);
         fireworks.Add(roundFireworks);
-        GramarTestManager manager = Add<GramarTestManager>(Make("Test", root), ("fireworsk", roundFireworks),
+        GramarTestManager manager = Add<GramarTestManager>(Make("Test", root), ("fireworks", roundFireworks),
             ("questionTemplate1", Template("varianta 1", root, 4, normal)), ("questionTemplate2", Template("varianta 2", root, 2, normal)), ("questionsMap", Questions));
 
         GameObject confirm = Make("Confirmare ieșire", root);
@@ -213,7 +213,7 @@ public static class Scenes
             .Select(t => Regex.Replace(t.text, "<.*?>", "").Replace("\n", " ")));
         lines.AddRange(UnityEngine.Object.FindObjectsOfType<ObjectSequenceNumberDisplay>()
             .Select(n => n.name + ": " + string.Concat(n.gameObject.GetComponentsInChildren<SpriteRenderer>().Select(r => r.sprite.name))));
-        lines.AddRange(UnityEngine.Object.FindObjectsOfType<ScalingBar>().Select(b => $"{b.name}: {b.precentage:0}%"));
+        lines.AddRange(UnityEngine.Object.FindObjectsOfType<ScalingBar>().Select(b => $"{b.name}: {b.percentage:0}%"));
         lines.AddRange(UnityEngine.Object.FindObjectsOfType<Image>().Where(i => i.sprite != null && i.GetComponent<Button>() == null).Select(i => "imagine: " + i.sprite.name));
         foreach (Button button in UnityEngine.Object.FindObjectsOfType<Button>())
         {

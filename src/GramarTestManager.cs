@@ -29,7 +29,8 @@ public class GramarTestManager : MonoBehaviour
     public int ItemsToGive { get; private set; }
 
     [Space]
-    [SerializeField] private GameObject fireworsk;
+    [FormerlySerializedAs("fireworsk")]
+    [SerializeField] private GameObject fireworks;
     [FormerlySerializedAs("questionTemplate_1")]
     [SerializeField] private QuestionTemplate questionTemplate1;
     [FormerlySerializedAs("questionTemplate_2")]
@@ -166,7 +167,7 @@ public class GramarTestManager : MonoBehaviour
             // Stored with value 1 under an encrypted key built from the question text plus its ID.
             PlayerPrefs.SetInt(new SelbeRio.Data.Crypto().Encrypt(currentTestItem.question + currentTestItem.ID), 1);
 
-            fireworsk.SetActive(true);
+            fireworks.SetActive(true);
 
             // Leaves 2 seconds for the fireworks before moving on.
             this.Invoke(nameof(MoveToNextQuestion), 2f);
@@ -184,7 +185,7 @@ public class GramarTestManager : MonoBehaviour
 
     public void MoveToNextQuestion()
     {
-        fireworsk.SetActive(false);
+        fireworks.SetActive(false);
 
         // The last index is ItemsToGive - 1. With 20 items, indexes 0 to 19 are asked, and the
         // round then ends.

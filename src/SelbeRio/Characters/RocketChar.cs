@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.Serialization;
 
 namespace SelbeRio.Characters
 {
@@ -12,7 +13,8 @@ public class RocketChar : MonoBehaviour
     public float minX;
     public float maxX;
 
-    public string[] exceptioNames = { "Arrow" };
+    [FormerlySerializedAs("exceptioNames")]
+    public string[] exceptionNames = { "Arrow" };
     public GameObject leftArrow;
     public GameObject rightArrow;
     public bool canMove = true;

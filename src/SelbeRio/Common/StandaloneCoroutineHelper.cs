@@ -20,11 +20,11 @@ public class StandaloneCoroutineHelper : MonoBehaviour
 	/// <summary>
 	/// DELAYED destroys the helper object after the routine ends, and NONE leaves it in the scene.
 	/// </summary>
-	public static Coroutine StartCoroutine (IEnumerator coroutine, string name, DestroyMode destroyMode = DestroyMode.DELAYED, bool persistTroughSceneLoad = false)
+	public static Coroutine StartCoroutine (IEnumerator coroutine, string name, DestroyMode destroyMode = DestroyMode.DELAYED, bool persistThroughSceneLoad = false)
 	{
 		var helperGameObject = new GameObject (name);
 
-		if (persistTroughSceneLoad)
+		if (persistThroughSceneLoad)
 		{
 			DontDestroyOnLoad (helperGameObject);
 		}	

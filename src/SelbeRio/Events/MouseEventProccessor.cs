@@ -4,7 +4,7 @@ namespace SelbeRio.Events
 {
     /// <summary>
     /// Each frame finds the collider under the mouse, raises CLICK on its MouseEventSystem on a
-    /// press, and OVER and EXIT as the mouse enters and leaves when captureMouseMouveEvents is set.
+    /// press, and OVER and EXIT as the mouse enters and leaves when captureMouseMoveEvents is set.
     /// </summary>
     public class MouseEventProccessor : MonoBehaviour
     {
@@ -22,7 +22,7 @@ namespace SelbeRio.Events
             }
         }
 
-        public bool captureMouseMouveEvents;
+        public bool captureMouseMoveEvents;
 
         private MouseEventSystem _over;
 
@@ -35,7 +35,7 @@ namespace SelbeRio.Events
             }
             Collider2D collider = Physics2D.Raycast(camera.ScreenToWorldPoint(Input.mousePosition), Vector2.zero).collider;
             MouseEventSystem target = collider != null ? collider.GetComponent<MouseEventSystem>() : null;
-            if (this.captureMouseMouveEvents && target != this._over)
+            if (this.captureMouseMoveEvents && target != this._over)
             {
                 if (this._over != null)
                 {

@@ -3,24 +3,24 @@ using UnityEngine;
 namespace SelbeRio.Visual
 {
     /// <summary>
-    /// A bar whose length follows precentage, from 0 (empty) to 100 (full), by scaling it along x.
+    /// A bar whose length follows percentage, from 0 (empty) to 100 (full), by scaling it along x.
     /// </summary>
     public class ScalingBar : MonoBehaviour
     {
         [SerializeField]
         private Transform _bar;
 
-        private float _precentage;
+        private float _percentage;
 
-        public float precentage
+        public float percentage
         {
             get
             {
-                return this._precentage;
+                return this._percentage;
             }
             set
             {
-                this._precentage = value;
+                this._percentage = value;
                 Vector3 scale = this._bar.localScale;
                 scale.x = value / 100f;
                 this._bar.localScale = scale;

@@ -62,7 +62,7 @@ namespace Scripts.Syririo.Interface
 		private IEnumerator Start()
 		{
 			this.gameObject.AddComponent<MouseEventSystem>().MouseEvent += this.HandleMouseEvent;
-			MouseEventProccessor.Instance.captureMouseMouveEvents = true;
+			MouseEventProccessor.Instance.captureMouseMoveEvents = true;
 			yield return new WaitForSeconds(0.5f);
 			this.SetCategoryProgress();
 		}
@@ -83,9 +83,9 @@ namespace Scripts.Syririo.Interface
 			// Progress is stored under the category's name and clamped to 0..100 before the bar
 			// tweens to it.
 			int num = Mathf.Clamp(PlayerPrefs.GetInt(this._category.ToString(), 0), 0, 100);
-			DOTween.To(() => this._progressBar.precentage, delegate(float p)
+			DOTween.To(() => this._progressBar.percentage, delegate(float p)
 			{
-				this._progressBar.precentage = p;
+				this._progressBar.percentage = p;
 			}, (float)num, 2f).From(0f, true, false).SetEase(Ease.OutQuad);
 		}
 		private void HandleMouseEvent(GameObject target, MouseEventType type)

@@ -105,9 +105,9 @@ namespace Scripts.Syririo.UI
 		}
 		private void TweenScalingBar(ScalingBar bar, float targetValue)
 		{
-			DOTween.To(() => bar.precentage, delegate(float v)
+			DOTween.To(() => bar.percentage, delegate(float v)
 			{
-				bar.precentage = v;
+				bar.percentage = v;
 			}, targetValue, 2f).From(0f, true, false).SetEase(Ease.OutQuad);
 		}
 	}
