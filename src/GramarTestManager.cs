@@ -70,7 +70,7 @@ public class GramarTestManager : MonoBehaviour
             ItemsToGive = 20;
         }
 
-            testsItems = questionsMap.root.testsItems.ToArray();
+        testsItems = questionsMap.root.testsItems.ToArray();
         // Must run before Ask, which indexes selectedItems.
         selectedItems = GetRandomTestItems(ItemsToGive);
         _fadeScreen = FadeScreen.CreateFadeScreen(FadeState.INVISIBLE, "foreground9");
@@ -125,15 +125,15 @@ public class GramarTestManager : MonoBehaviour
         currentQuestionTemplate.gameObject.SetActive(true);
 
         // Shuffles a copy, so answers[0] keeps the correct answer.
-        string[] _answers = currentTestItem.answers.ToArray();
-        SelbeRio.Common.ArrayUtils.randomize(ref _answers);
+        string[] answers = currentTestItem.answers.ToArray();
+        SelbeRio.Common.ArrayUtils.randomize(ref answers);
 
         // Only these four IDs are flagged to use images.
         bool isQuestionWithImages = Array.IndexOf(new int[] { 72, 73, 74, 75 }, currentTestItem.ID) != -1;
 
         Debug.Log("Question with ID: " + currentTestItem.ID + " uses images: " + isQuestionWithImages);
 
-        currentQuestionTemplate.TemplateInit(currentTestItem.question, _answers, null, isQuestionWithImages, currentTestItem.ID);
+        currentQuestionTemplate.TemplateInit(currentTestItem.question, answers, null, isQuestionWithImages, currentTestItem.ID);
         // Subscribed once per question. OnAnswer unsubscribes, so a template reused for a later
         // question does not fire twice.
         currentQuestionTemplate.OnAnswer += OnAnswer;
@@ -177,7 +177,7 @@ public class GramarTestManager : MonoBehaviour
             Debug.Log("Wrong");
             // Moves on once the template has shown the right answer. The callback argument is
             // ignored.
-            currentQuestionTemplate.ShowCorrectAnswer(_answer, (ParticleCollisionEvent) => { MoveToNextQuestion(); });
+            currentQuestionTemplate.ShowCorrectAnswer(_answer, _ => { MoveToNextQuestion(); });
         }
 
         OnAnswerDelegate?.Invoke(text == _answer);

@@ -117,13 +117,10 @@ namespace DG.Tweening
         internal Ease ease = Ease.OutQuad;
         internal bool active = true;
 
-        public Tweener From(float fromValue, bool setImmediately = true, bool isRelative = false)
+        public Tweener From(float fromValue)
         {
-            from = isRelative ? to + fromValue : fromValue;
-            if (setImmediately)
-            {
-                setter(from);
-            }
+            from = fromValue;
+            setter(from);
             return this;
         }
 

@@ -11,7 +11,7 @@ namespace SelbeRio.Interface
     {
         public void Activate()
         {
-            this.transform.DOScale(1, 0.25f).From(0, true, false).SetEase(Ease.OutBack);
+            this.transform.DOScale(1, 0.25f).From(0).SetEase(Ease.OutBack);
         }
     }
 }

@@ -85,7 +85,7 @@ namespace Syririo.UI
             // Removing first keeps repeated Show calls from adding Continue more than once.
             this.continueButton.onClick.RemoveAllListeners();
             yield return
-                this.continueButton.transform.DOScale(1, 0.25f).From(0, true, false).SetEase(Ease.OutBack)
+                this.continueButton.transform.DOScale(1, 0.25f).From(0).SetEase(Ease.OutBack)
                     .WaitForCompletion();
             this.continueButton.interactable = true;
             this.continueButton.onClick.AddListener(this.Continue);

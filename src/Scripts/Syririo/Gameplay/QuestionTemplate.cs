@@ -37,25 +37,22 @@ namespace Scripts.Syririo.Gameplay
 		private Sprite _defaultAnswerSprite;
 		public event UnityAction<Button, string> OnAnswer;
 
-		public void TemplateInit(string question, string[] answers, Sprite questionSprite = null, bool useImages = false, int questionIndex = 0)
+		public void TemplateInit(string question, string[] answers, Sprite questionSprite = null, bool useImages = false, int questionId = 0)
 		{
 			SetQuestionText(question);
-			SetAnswerButtons(answers, useImages, questionIndex);
+			SetAnswerButtons(answers, useImages, questionId);
 		}
 
 		public void SetButtonState(Button target, bool isCorrect, bool reset = false)
 		{
-			Image component = target.GetComponent<Image>();
+			Image image = target.GetComponent<Image>();
 			if (reset)
 			{
-				component.sprite = this._defaultAnswerSprite; 
-				target.interactable = true; 
+				image.sprite = this._defaultAnswerSprite;
+				target.interactable = true;
 				return;
 			}
-				component.sprite = ((!isCorrect) ?
-					this._wrongAnswerLayerSprite :
-					this._correctAnswerLayerSprite);
-			
+			image.sprite = isCorrect ? this._correctAnswerLayerSprite : this._wrongAnswerLayerSprite;
 			target.interactable = false;
 		}
 		/// <summary>
@@ -86,19 +83,19 @@ namespace Scripts.Syririo.Gameplay
 			}
 			return input;
 		}
-		private IEnumerator BlinkButton(Button  button, int blinkCount, float blinkDuration, UnityAction<ParticleSystemEvent> done)
+		private IEnumerator BlinkButton(Button button, int blinkCount, float blinkDuration, UnityAction<ParticleSystemEvent> done)
 		{
 			for (int i = 0; i < blinkCount; i++)
 			{
 				SetButtonState(button, true);
 				yield return new WaitForSeconds(blinkDuration);
-				
-				 // Passing reset restores the default sprite and makes the button clickable again.
-				 SetButtonState(button, false, true);
+
+				// Passing reset restores the default sprite and makes the button clickable again.
+				SetButtonState(button, false, true);
 				yield return new WaitForSeconds(blinkDuration);
 			}
-			
-			 SetButtonState(button, false, true);
+
+			SetButtonState(button, false, true);
 			if (done != null)
 			{
 				done.Invoke(null);
@@ -118,7 +115,7 @@ namespace Scripts.Syririo.Gameplay
 		}
 
 
-		private void SetAnswerButtons(string[] answers, bool useImages = false, int questionIndex = 0)
+		private void SetAnswerButtons(string[] answers, bool useImages = false, int questionId = 0)
 		{
 			for (int i = 0; i < this.answersImages.Length; i++)
 			{
@@ -136,12 +133,7 @@ namespace Scripts.Syririo.Gameplay
 				// makes one click raise OnAnswer more than once.
 				btn.onClick.AddListener(delegate()
 				{
-					UnityAction<Button, string> onAnswer = this.OnAnswer;
-					if (onAnswer == null)
-					{
-						return;
-					}
-					onAnswer.Invoke(btn, answerText.text);
+					this.OnAnswer?.Invoke(btn, answerText.text);
 				});
 				if (useImages)
 				{
@@ -150,7 +142,7 @@ namespace Scripts.Syririo.Gameplay
 					target.gameObject.SetActive(true);
 					// With images, the answer text names a sprite under Resources/Images; the
 					// hidden text still goes to OnAnswer.
-					target.sprite = Resources.Load<Sprite>("Images/" + answerText.text); 
+					target.sprite = Resources.Load<Sprite>("Images/" + answerText.text);
 				}
 			}
 		}

@@ -138,19 +138,15 @@ namespace Scripts.Syririo.Gameplay
 
 		private void HandleExitButtonClick(GameObject target, MouseEventType type)
 		{
-			bool flag = type != MouseEventType.CLICK;
-			if (!flag)
+			if (type == MouseEventType.CLICK)
 			{
-				bool flag2 = Navigator.getInstance().isLoading;
-				if (!flag2)
+				if (!Navigator.getInstance().isLoading)
 				{
 					// Uses Unity's object check so a destroyed screen is also skipped; the prompt
 					// opens only while hidden and no scene is loading.
-					bool flag3 = !this.confirmExitScreen;
-					if (!flag3)
+					if (this.confirmExitScreen)
 					{
-						bool isHidden = this.confirmExitScreen.IsHidden;
-						if (isHidden)
+						if (this.confirmExitScreen.IsHidden)
 						{
 							this.confirmExitScreen.Show(null);
 						}

@@ -82,11 +82,11 @@ namespace Scripts.Syririo.Interface
 		{
 			// Progress is stored under the category's name and clamped to 0..100 before the bar
 			// tweens to it.
-			int num = Mathf.Clamp(PlayerPrefs.GetInt(this._category.ToString(), 0), 0, 100);
+			int progress = Mathf.Clamp(PlayerPrefs.GetInt(this._category.ToString(), 0), 0, 100);
 			DOTween.To(() => this._progressBar.percentage, delegate(float p)
 			{
 				this._progressBar.percentage = p;
-			}, (float)num, 2f).From(0f, true, false).SetEase(Ease.OutQuad);
+			}, progress, 2f).From(0f).SetEase(Ease.OutQuad);
 		}
 		private void HandleMouseEvent(GameObject target, MouseEventType type)
 		{
@@ -136,8 +136,7 @@ namespace Scripts.Syririo.Interface
 		}
 		private void ToggleGameObjectState(UnityEngine.GameObject gameObject, bool state)
 		{
-			bool flag=gameObject!=null && gameObject.activeSelf!=state;
-			if (flag)
+			if (gameObject != null && gameObject.activeSelf != state)
 			{
 				gameObject.SetActive(state);
 			}

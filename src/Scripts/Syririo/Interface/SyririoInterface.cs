@@ -80,11 +80,9 @@ namespace Scripts.Syririo.Interface
 		/// </summary>
 		private void ShowResultsScreen(GameObject target, MouseEventType type)
 		{
-			bool flag = type != MouseEventType.CLICK;
-			if (!flag)
+			if (type == MouseEventType.CLICK)
 			{
-				bool flag2 = Navigator.getInstance().isLoading || !this._resultsScreen.IsHidden;
-				if (!flag2)
+				if (!Navigator.getInstance().isLoading && this._resultsScreen.IsHidden)
 				{
 					this._resultsScreen.Show(null);
 				}

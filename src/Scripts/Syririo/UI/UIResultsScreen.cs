@@ -56,13 +56,13 @@ namespace Scripts.Syririo.UI
 		private void CalculateResults()
 		{
 			// The bar fills to the share of test items already used, e.g. 3 used of 12 gives 25.
-			int num = this.questionMap.root.testsItems.Count;
-			int num2 = (from x in this.questionMap.root.testsItems
+			int totalCount = this.questionMap.root.testsItems.Count;
+			int usedCount = (from x in this.questionMap.root.testsItems
 				where x.IsUsed
-				select x).Count<TestsItem>();
-			float num3 = (float)num2 / (float)num * 100f;
-			this.TweenScalingBar(this.progressBar, num3);
-			base.StartCoroutine(this.SetPercentageNumber(num3));
+				select x).Count();
+			float percentage = (float)usedCount / totalCount * 100f;
+			this.TweenScalingBar(this.progressBar, percentage);
+			base.StartCoroutine(this.SetPercentageNumber(percentage));
 		}
 		/// <summary>
 		/// Counts up one step per wait so the whole count takes about two seconds, e.g. 40 gives
@@ -80,7 +80,7 @@ namespace Scripts.Syririo.UI
 			}
 			while (currentValue <= targetValue)
 			{
-				this.percentageNumber.setNumber(Mathf.RoundToInt((float)currentValue));
+				this.percentageNumber.setNumber(Mathf.RoundToInt(currentValue));
 				currentValue++;
 				yield return new WaitForSeconds(waitTime);
 			}
@@ -108,7 +108,7 @@ namespace Scripts.Syririo.UI
 			DOTween.To(() => bar.percentage, delegate(float v)
 			{
 				bar.percentage = v;
-			}, targetValue, 2f).From(0f, true, false).SetEase(Ease.OutQuad);
+			}, targetValue, 2f).From(0f).SetEase(Ease.OutQuad);
 		}
 	}
 }

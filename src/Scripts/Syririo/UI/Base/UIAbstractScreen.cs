@@ -16,12 +16,7 @@ namespace Scripts.Syririo.UI.Base
 		{
 			this.IsHidden = false;
 			this._root.gameObject.SetActive(true);
-			UnityAction<UIAbstractScreen> onShown = this.OnShown;
-			if (onShown == null)
-			{
-				return;
-			}
-			onShown.Invoke(this);
+			this.OnShown?.Invoke(this);
 		}
 
 		/// <summary>
@@ -31,12 +26,7 @@ namespace Scripts.Syririo.UI.Base
 		{
 			this.IsHidden = true;
 			this._root.gameObject.SetActive(false);
-			UnityAction<UIAbstractScreen> onClose = this.OnClose;
-			if (onClose == null)
-			{
-				return;
-			}
-			onClose.Invoke(this);
+			this.OnClose?.Invoke(this);
 		}
 
 		public bool IsHidden = true;
