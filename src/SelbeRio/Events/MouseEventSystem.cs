@@ -13,7 +13,7 @@ namespace SelbeRio.Events
         private void Awake()
         {
             // The processor is made on first use, so each scene with mouse events gets one.
-            MouseEventProccessor processor = MouseEventProccessor.Instance;
+            _ = MouseEventProccessor.Instance;
         }
 
         public void DispatchEvent(MouseEventType type)
