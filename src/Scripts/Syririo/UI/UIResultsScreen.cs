@@ -80,7 +80,7 @@ namespace Scripts.Syririo.UI
 			}
 			while (currentValue <= targetValue)
 			{
-				this.percentageNumber.setNumber(Mathf.RoundToInt(currentValue));
+				this.percentageNumber.setNumber(currentValue);
 				currentValue++;
 				yield return new WaitForSeconds(waitTime);
 			}
